@@ -244,9 +244,9 @@ public class CameraSelfie : MonoBehaviour
 		string myFolderLocationExtra				= "/storage/emulated/0/DCIM/Gallery/";
 		string myScreenshotLocation					= myFolderLocation + myFilename;
 		
-		// Falls back to the Gallery folder only when neither folder exists; if just Gallery
-		// exists, the Camera path is still used.
-		if (!Directory.Exists(myFolderLocation) && !Directory.Exists(myFolderLocationExtra))
+		// Falls back to the Gallery folder, created when missing, whenever the Camera folder is
+		// missing.
+		if (!Directory.Exists(myFolderLocation))
 		{
 			Directory.CreateDirectory (myFolderLocationExtra);
 			myScreenshotLocation					= myFolderLocationExtra + myFilename;

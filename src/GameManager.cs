@@ -158,7 +158,7 @@ public class GameManager : MonoBehaviour {
 		int random = UnityEngine.Random.Range (0,arrayQuestions.Count);
 		actual = arrayQuestions [random];
 
-		if (Singleton<AppManager>.Instance.ActualLanguage == LANGUAGE.Spanish) {
+		if (Singleton<AppManager>.Instance.ActualLanguage == AppManager.Language.Spanish) {
 			questionText.text = actual.question;
 		} else {
 			questionText.text = actual.englishquestion;
@@ -205,7 +205,7 @@ public class GameManager : MonoBehaviour {
 
 	void HandleLangueage(params object[] args){
 		//Cambiamos el lenguaje de la pregunta
-		if (Singleton<AppManager>.Instance.ActualLanguage == LANGUAGE.Spanish) {
+		if (Singleton<AppManager>.Instance.ActualLanguage == AppManager.Language.Spanish) {
 			questionText.text = actual.question;
 		} else {
 			questionText.text = actual.englishquestion;

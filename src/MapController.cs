@@ -40,6 +40,10 @@ public class MapController : MonoBehaviour
 		{
 			HasPinchFinished = true;
 		}
+		if(Input.touchCount >= 2)
+		{
+			HasPinchFinished = false;
+		}
 		if(HasPinchFinished)
 		{
 			// The press anchors the drag: the pointer start and camera start are both kept for the

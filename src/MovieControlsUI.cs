@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using DG.Tweening;
-using Kii;
 
 /// <summary>
 /// Drives a MediaPlayerCtrl. It shows a spinner while the player is in any state other than

@@ -57,7 +57,7 @@ public class SelectorController : Singleton<SelectorController>
                 animationType = AnimationType.None;
                 // Every resize, in either direction, is paired with start and end calls to
                 // AppManager.
-                Singleton<AppManager>.instance.SetSelectorEndResize();
+                Singleton<AppManager>.Instance.SetSelectorEndResize();
             }
         }
         else if (animationType == AnimationType.Contract)
@@ -68,7 +68,7 @@ public class SelectorController : Singleton<SelectorController>
             {
                 rectTransform.sizeDelta = new Vector2(0, rectTransform.sizeDelta.y);
                 animationType = AnimationType.None;
-                Singleton<AppManager>.instance.SetSelectorEndResize();
+                Singleton<AppManager>.Instance.SetSelectorEndResize();
             }
         }
     }
@@ -85,14 +85,14 @@ public class SelectorController : Singleton<SelectorController>
     private void Resize()
     {
         animationType = AnimationType.Resize;
-        Singleton<AppManager>.instance.SetSelectorStartResize();
+        Singleton<AppManager>.Instance.SetSelectorStartResize();
     }
 
     public void Contract()
     {
         // Contract only shrinks the width; the x position stays where it was.
         animationType = AnimationType.Contract;
-        Singleton<AppManager>.instance.SetSelectorStartResize();
+        Singleton<AppManager>.Instance.SetSelectorStartResize();
     }
 
     /// <summary>

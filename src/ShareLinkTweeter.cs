@@ -56,6 +56,7 @@ public class ShareLinkTweeter : MonoBehaviour
 	{
 		panelPublic.SetTrigger ("Out");
 		answerText.text = Singleton<TranslatorManager>.Instance.GetText (164);
+		Singleton<FacebookLogin>.Instance.StartLogin (null, comment.text + extraText);
 	}
 
 	/// <summary>

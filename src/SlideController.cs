@@ -235,6 +235,7 @@ public class SlideController : MonoBehaviour
                 {
                     string newInteractive = AppManager.Instance.OpenInteractive;
                     AppManager.Instance.OpenInteractive = string.Empty;
+                    AppManager.Instance.ReturnFromInteractive = true;
                     SceneManager.LoadScene(newInteractive);
                 }
             }
