@@ -38,8 +38,10 @@ public class TriviaScene
 		enter = Ui<Button> ("Enter", root);
 		enter.gameObject.AddComponent<Image> ();
 		screen = Ui<AnsweredScreen> ("AnsweredScreen", root);
+		screen.gameObject.SetActive (false);
 		right = new GameObject ("Right");
 		wrong = new GameObject ("Wrong");
+		right.transform.parent = wrong.transform.parent = screen.transform;
 		World.Set (screen, "right", right);
 		World.Set (screen, "wrong", wrong);
 		prizeScreen = Screen ("PrizeScreen", root, null, true);
