@@ -77,7 +77,7 @@ namespace UnityEngine
 		{
 			string folder = Path.Combine(AppContext.BaseDirectory, "Resources", Path.GetDirectoryName(path));
 			string file = Directory.Exists(folder) ? Directory.GetFiles(folder, Path.GetFileName(path) + ".*").FirstOrDefault() : null;
-			return file == null ? null : new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };
+			return file == null ? null : new TextAsset(File.ReadAllText(file));
 		}
 	}
 

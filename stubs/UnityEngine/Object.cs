@@ -26,18 +26,8 @@ namespace UnityEngine
 
 		public override int GetHashCode() => base.GetHashCode();
 
-		public static void Destroy(Object obj)
-		{
-			if (obj is GameObject go)
-				World.Destroy(go);
-			else if (obj is Component c && !c.destroyed)
-			{
-				if (c is MonoBehaviour b)
-					World.Remove(b);
-				c.gameObject.components.Remove(c);
-				c.destroyed = true;
-			}
-		}
+		// Destroys a GameObject with its children: OnDisable and OnDestroy on their behaviours.
+		public static void Destroy(Object obj) => World.Destroy((GameObject)obj);
 
 		public static void DontDestroyOnLoad(Object target)
 		{
