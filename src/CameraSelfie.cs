@@ -286,6 +286,7 @@ public class CameraSelfie : MonoBehaviour
 		// The save confirmation is shown only after the file has been moved and announced.
 		panelAnimator.SetTrigger("Out");
 		imageSaved.SetTrigger("In");
+		StartCoroutine(ImageSavedOut());
 	}
 
 	/// <summary>

@@ -14,6 +14,9 @@ public class MediaPlayerCtrl : MonoBehaviour
 	private float position;
 	private Texture2D videoTexture;
 
+	// The address the last Load was given.
+	public string Address { get; private set; }
+
 	private void Update ()
 	{
 		if (loading) {
@@ -29,6 +32,7 @@ public class MediaPlayerCtrl : MonoBehaviour
 
 	public void Load (string address)
 	{
+		Address = address;
 		state = MEDIAPLAYER_STATE.NOT_READY;
 		position = 0;
 		loading = true;

@@ -98,6 +98,10 @@ public class SelfieTests : WorldTest
 		Assert.False(((WebCamTexture)material.mainTexture).isPlaying);
 		Assert.Equal(new[] { "Out" }, panel.triggers);
 		Assert.Equal(new[] { "In" }, imageSaved.triggers);
+		World.Run(0.7f);
+		Assert.Equal(new[] { "In" }, imageSaved.triggers);
+		World.Run(0.3f);
+		Assert.Equal(new[] { "In", "Out" }, imageSaved.triggers);
 		File.Delete(path);
 	}
 

@@ -45,6 +45,7 @@ public class VideoTests : WorldTest
 	{
 		YoutubeEasyMovieTexture youtube = controls.gameObject.AddComponent<YoutubeEasyMovieTexture>();
 		youtube.SetID("https://www.youtube.com/watch?v=m4DvO4qB0D8");
+		Assert.Equal(YoutubeVideo.BaseAddress + "m4DvO4qB0D8/360.mp4", player.Address);
 		Assert.True(Screen.fullScreen);
 		float turned = loading.transform.eulerAngles.z;
 		World.Frame(0.02f);
