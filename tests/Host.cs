@@ -27,6 +27,13 @@ public abstract class WorldTest
 		return script;
 	}
 
+	protected static RectTransform Point(float x, float y)
+	{
+		RectTransform point = Make("Point").AddComponent<RectTransform>();
+		point.position = new Vector3(x, y, 0);
+		return point;
+	}
+
 	protected static Sprite Blank() => Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), new Vector2(0.5f, 0.5f));
 
 	protected static Questions Question(string text)

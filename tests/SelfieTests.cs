@@ -35,7 +35,7 @@ public class SelfieTests : WorldTest
 		selfie = Script<CameraSelfie>(quad, "imageSaved", imageSaved, "material", material, "panelAnimator", panel,
 			"commentFieldFace", faceComment, "commentFieldTwitter", twitterComment, "facebookCommentAnimator", CommentPanel("Facebook"),
 			"twitterCommentAnimator", CommentPanel("Twitter"), "facebookImage", faceImage, "twitterImage", twitterImage,
-			"point1", Point(-100), "point2", Point(200));
+			"point1", Point(0, -100), "point2", Point(0, 200));
 		World.Frame(0.02f);
 	}
 
@@ -44,13 +44,6 @@ public class SelfieTests : WorldTest
 		GameObject view = Make(name + "Comment", Make(name + "Panel").transform);
 		view.AddComponent<RectTransform>().sizeDelta = new Vector2(1080, 300);
 		return Script<SlideController>(view, "subView", true);
-	}
-
-	private static RectTransform Point(float y)
-	{
-		RectTransform point = Make("Point").AddComponent<RectTransform>();
-		point.position = new Vector3(0, y, 0);
-		return point;
 	}
 
 	private string Photo()

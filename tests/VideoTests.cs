@@ -27,17 +27,10 @@ public class VideoTests : WorldTest
 		player = playerObject.AddComponent<MediaPlayerCtrl>();
 		controls = Script<MovieControlsUI>(Make("Video"), "SourceMedia", player, "PlayButtonSprite", play, "PauseButtonSprite", pause,
 			"VideoPlayImage", playImage, "ThumbnailPlayButton", thumbnail, "VideoPlayButton", playButton, "BottomVideoMenuUI", bottomMenu,
-			"TimelineCurrentBar", timelineBar, "TimelineMarker", Point(0), "TimelineStart", Point(500), "TimelineEnd", Point(100),
+			"TimelineCurrentBar", timelineBar, "TimelineMarker", Point(100, 0), "TimelineStart", Point(100, 500), "TimelineEnd", Point(100, 100),
 			"mainCanvas", Make("Canvas").AddComponent<Canvas>(), "loading", loading);
 		playerObject.SetActive(true);
 		World.Frame(0.02f);
-	}
-
-	private static RectTransform Point(float y)
-	{
-		RectTransform point = Make("Point").AddComponent<RectTransform>();
-		point.position = new Vector3(100, y, 0);
-		return point;
 	}
 
 	[Fact]
