@@ -160,8 +160,10 @@ namespace UnityEngine
 			this.requestedHeight = requestedHeight;
 		}
 
-		public override int width => playFrame >= 0 && World.frame > playFrame ? requestedWidth : 16;
-		public override int height => playFrame >= 0 && World.frame > playFrame ? requestedHeight : 16;
+		private bool feeding => playFrame >= 0 && World.frame > playFrame;
+
+		public override int width => feeding ? requestedWidth : 16;
+		public override int height => feeding ? requestedHeight : 16;
 
 		public void Play()
 		{
