@@ -238,7 +238,7 @@ public class CameraSelfie : MonoBehaviour
 		// Freezes the preview so the shown frame matches the captured one until ClosePanel resumes
 		// it.
 		webCamTexture.Pause();
-		string myFilename							= "WelnoNiaApp" + System.DateTime.Now.ToString("_yyyy-MM-dd-hh-mm-ss") + string.Empty + DateTime.Now.Second + ".png";
+		string myFilename							= "WelnoNiaApp" + System.DateTime.Now.ToString("_yyyy-MM-dd-HH-mm-ss") + string.Empty + DateTime.Now.Second + ".png";
 		string myDefaultLocation					= Application.persistentDataPath + "/" + myFilename;
 		string myFolderLocation						= "/storage/emulated/0/DCIM/Camera/";
 		string myFolderLocationExtra				= "/storage/emulated/0/DCIM/Gallery/";
@@ -278,7 +278,7 @@ public class CameraSelfie : MonoBehaviour
 		AndroidJavaClass classUri					= new AndroidJavaClass("android.net.Uri");
 		// Broadcasting a media-scan intent lets the gallery list the new file without waiting for
 		// a rescan.
-		AndroidJavaObject objIntent					= new AndroidJavaObject("android.content.Intent", new object[2] {"android.intent.action.ACTION_MEDIA_SCANNER_SCAN_FILE", classUri.CallStatic<AndroidJavaObject>("parse", "file://" + myScreenshotLocation)});
+		AndroidJavaObject objIntent					= new AndroidJavaObject("android.content.Intent", new object[2] {"android.intent.action.MEDIA_SCANNER_SCAN_FILE", classUri.CallStatic<AndroidJavaObject>("parse", "file://" + myScreenshotLocation)});
 		objActivity.Call ("sendBroadcast", objIntent);
 		
 		yield return new WaitForSeconds(0.5f);

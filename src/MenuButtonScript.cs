@@ -33,9 +33,10 @@ public class MenuButtonScript : MonoBehaviour
 		if (isMenu) {
 			Menu.Slide (-1);
 		} else {
-			// In back mode, Return must have been set through ChangeMenuButton; the default null
-			// argument leaves it unset.
-			Return.LeftToRightIn ();
+			// With the default null argument of ChangeMenuButton there is no section to bring back.
+			if (Return != null) {
+				Return.LeftToRightIn ();
+			}
 			ChangeToMenu ();
 		}
 	}

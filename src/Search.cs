@@ -59,8 +59,8 @@ public class Search : MonoBehaviour {
         videos = new List<vData>();
         currentLoadCounter = 0;
 
-        // Only spaces are encoded. Other characters go into the query unchanged.
-        string newSearch = searchString.Replace(" ", "%20");
+        // The text is escaped as one query value, so '&' or '#' stays part of the search.
+        string newSearch = Uri.EscapeDataString(searchString);
         // filterByDate adds order=date and useCategoryFilter adds the category parameter, which
         // gives four URL forms.
         if (filterByDate)
@@ -93,13 +93,14 @@ public class Search : MonoBehaviour {
 
         yield return call;
 
-        SimpleJSON.JSONNode youtubeReturn = SimpleJSON.JSON.Parse(call.text);
-        youtubeReturn = youtubeReturn["items"];
-
         if(call.text == string.Empty || call.text == null)
         {
             loadintStr = "ERROR>>>";
+            yield break;
         }
+
+        SimpleJSON.JSONNode youtubeReturn = SimpleJSON.JSON.Parse(call.text);
+        youtubeReturn = youtubeReturn["items"];
         Debug.Log(call.text);
         // This is the number of detail requests that must finish before thumbnails load.
         getDataCounter = youtubeReturn.Count;
@@ -121,26 +122,30 @@ public class Search : MonoBehaviour {
                     videoId);
         yield return ncal;
 
-        SimpleJSON.JSONNode youtubeNewReturn = SimpleJSON.JSON.Parse(ncal.text);
-        // Only the first item is used, since each request asks for a single id.
-        SimpleJSON.JSONNode data = SimpleJSON.JSON.Parse(youtubeNewReturn["items"][0].ToString());
+        SimpleJSON.JSONNode youtubeNewReturn = ncal.text == string.Empty ? null : SimpleJSON.JSON.Parse(ncal.text);
+        // A failed request, or one with no item, adds no video but is still counted below.
+        if (youtubeNewReturn != null && youtubeNewReturn["items"].Count > 0)
+        {
+            // Only the first item is used, since each request asks for a single id.
+            SimpleJSON.JSONNode data = SimpleJSON.JSON.Parse(youtubeNewReturn["items"][0].ToString());
 
-        string title = videoTitle;
-        string desc = videoDescription;
-        string id = videoId;
-        string thumb = videoThumb;
+            string title = videoTitle;
+            string desc = videoDescription;
+            string id = videoId;
+            string thumb = videoThumb;
 
-        string duration = data["contentDetails"]["duration"];
-        // The duration keeps its ISO 8601 form minus the prefix: "PT4M13S" becomes "4M13S".
-        duration = duration.Replace("PT", string.Empty);
+            string duration = data["contentDetails"]["duration"];
+            // The duration keeps its ISO 8601 form minus the prefix: "PT4M13S" becomes "4M13S".
+            duration = duration.Replace("PT", string.Empty);
 
-        string views = data["statistics"]["viewCount"];
-        string likes = data["statistics"]["likeCount"];
-        string dislikes = data["statistics"]["dislikeCount"];
-        string favorites = data["statistics"]["favoriteCount"];
-        string comments = data["statistics"]["commentCount"];
-        
-        videos.Add(new vData(title, duration, thumb, id, desc, views, likes, dislikes, favorites, comments));
+            string views = data["statistics"]["viewCount"];
+            string likes = data["statistics"]["likeCount"];
+            string dislikes = data["statistics"]["dislikeCount"];
+            string favorites = data["statistics"]["favoriteCount"];
+            string comments = data["statistics"]["commentCount"];
+            
+            videos.Add(new vData(title, duration, thumb, id, desc, views, likes, dislikes, favorites, comments));
+        }
 
         currentLoadCounter++;
         // With zero results this never runs, so generated stays false.

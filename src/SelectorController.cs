@@ -47,10 +47,11 @@ public class SelectorController : Singleton<SelectorController>
             float b = Mathf.Lerp(rectTransform.anchoredPosition.x, desiredX, Time.deltaTime * slideSpeed);
             rectTransform.sizeDelta = new Vector2(a, rectTransform.sizeDelta.y);
             rectTransform.anchoredPosition = new Vector3(b, rectTransform.anchoredPosition.y, 0);
-            // The end test checks width only; position is snapped along with it once width is
-            // within the threshold.
+            // Width and position are both snapped once both are within the threshold.
             if (rectTransform.sizeDelta.x >= desiredWidth - animationThereshold &&
-                rectTransform.sizeDelta.x <= desiredWidth + animationThereshold)
+                rectTransform.sizeDelta.x <= desiredWidth + animationThereshold &&
+                rectTransform.anchoredPosition.x >= desiredX - animationThereshold &&
+                rectTransform.anchoredPosition.x <= desiredX + animationThereshold)
             {
                 rectTransform.sizeDelta = new Vector2(desiredWidth, rectTransform.sizeDelta.y);
                 rectTransform.anchoredPosition = new Vector3(desiredX, rectTransform.anchoredPosition.y, 0);

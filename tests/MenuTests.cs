@@ -124,6 +124,10 @@ public class MenuTests : WorldTest
 		Assert.Equal(1080, s.Section(0).transform.localPosition.x);
 		Assert.False(s.Section(0).transform.parent.gameObject.activeSelf);
 		Assert.False(s.menu.gameObject.activeSelf);
+
+		s.button.ChangeMenuButton();
+		s.button.PushMenuButton();
+		Assert.Same(s.lines, icon.sprite);
 	}
 
 	[Fact]

@@ -85,7 +85,7 @@ public class SelfieTests : WorldTest
 		Assert.Equal(Directory.Exists(Camera) ? Camera : Gallery, Path.GetDirectoryName(path) + "/");
 		Assert.Equal(new byte[] { 137, 80, 78, 71 }, File.ReadAllBytes(path).Take(4));
 		Assert.False(File.Exists(Path.Combine(Application.persistentDataPath, Path.GetFileName(path))));
-		Assert.Contains("currentActivity.sendBroadcast(android.content.Intent(android.intent.action.ACTION_MEDIA_SCANNER_SCAN_FILE", World.AndroidCalls.Last());
+		Assert.Contains("currentActivity.sendBroadcast(android.content.Intent(android.intent.action.MEDIA_SCANNER_SCAN_FILE", World.AndroidCalls.Last());
 		Assert.Equal((1080, 300), (faceImage.sprite.texture.width, faceImage.sprite.texture.height));
 		Assert.Same(faceImage.sprite.texture, twitterImage.sprite.texture);
 		Assert.False(((WebCamTexture)material.mainTexture).isPlaying);

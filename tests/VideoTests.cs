@@ -94,20 +94,32 @@ public class VideoTests : WorldTest
 		Assert.All(player.GetVideoTexture().GetPixels(), c => Assert.Equal(Color.black, c));
 	}
 
-	[Fact]
-	public void SearchFillsVideosAndThumbnailsFromTheDataApi()
+	// A search kept across the intro's scene load, asking the Data API stand-in.
+	private static Search KeptSearch(VideoDataServer server)
 	{
-		using VideoDataServer server = new VideoDataServer();
 		World.Redirects["https://www.googleapis.com"] = server.BaseAddress;
 		GameObject kept = Make("Search");
 		Object.DontDestroyOnLoad(kept);
 		Search search = Script<Search>(kept, "searchString", "el museo", "maxresults", 3);
 		World.Frame(0.02f);
+		return search;
+	}
+
+	private static void FrameUntil(System.Func<bool> done)
+	{
+		Stopwatch clock = Stopwatch.StartNew();
+		while (!done() && clock.ElapsedMilliseconds < 10000)
+			World.Frame(0.02f);
+	}
+
+	[Fact]
+	public void SearchFillsVideosAndThumbnailsFromTheDataApi()
+	{
+		using VideoDataServer server = new VideoDataServer();
+		Search search = KeptSearch(server);
 
 		search.YoutubeV3Call("video");
-		Stopwatch clock = Stopwatch.StartNew();
-		while (!(search.videos.Count == 3 && search.thumbs.All(t => t != null)) && clock.ElapsedMilliseconds < 10000)
-			World.Frame(0.02f);
+		FrameUntil(() => search.videos.Count == 3 && search.thumbs.All(t => t != null));
 
 		Assert.Equal(new[] { "Intro del museo", "Recorrido por el museo de ciencias", "Taller de robots en el museo" }, search.videos.Select(v => v.title).OrderBy(t => t));
 		vData tour = search.videos.Single(v => v.videoId == "a1B2c3D4e5F");
@@ -119,11 +131,27 @@ public class VideoTests : WorldTest
 
 		search.searchString = "dinosaurios marinos";
 		search.YoutubeV3Call("video");
-		clock.Restart();
-		while (World.Get<string>(search, "loadintStr") == "Loading..." && clock.ElapsedMilliseconds < 10000)
-			World.Frame(0.02f);
+		FrameUntil(() => World.Get<string>(search, "loadintStr") != "Loading...");
 		Assert.Equal("nothing found", World.Get<string>(search, "loadintStr"));
 		Assert.Empty(search.videos);
+	}
+
+	[Fact]
+	public void FailedDetailsLeaveTheirVideoOutAndAFailedSearchShowsAnError()
+	{
+		using VideoDataServer server = new VideoDataServer();
+		World.Redirects["https://www.googleapis.com/youtube/v3/videos?key=YOUR_API_KEY&part=contentDetails,statistics&id=a1B2c3D4e5F"] = server.BaseAddress + "/gone";
+		Search search = KeptSearch(server);
+
+		search.YoutubeV3Call("video");
+		FrameUntil(() => search.thumbs.Length == 2 && search.thumbs.All(t => t != null));
+		Assert.Equal(new[] { "Intro del museo", "Taller de robots en el museo" }, search.videos.Select(v => v.title).OrderBy(t => t));
+		Assert.Equal(string.Empty, World.Get<string>(search, "loadintStr"));
+
+		World.Redirects["https://www.googleapis.com"] = server.BaseAddress + "/gone";
+		search.YoutubeV3Call("video");
+		FrameUntil(() => World.Get<string>(search, "loadintStr") != "Loading...");
+		Assert.Equal("ERROR>>>", World.Get<string>(search, "loadintStr"));
 	}
 
 	[Fact]
