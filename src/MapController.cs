@@ -88,12 +88,13 @@ public class MapController : MonoBehaviour
 		float maxZ = ZoomMaxLimit - ZoomMinLimit;
 		// Normalised zoom: 0 at ZoomMinLimit, 1 at ZoomMaxLimit. Equal limits would divide by
 		// zero.
-		float a = (CameraRef.transform.position.z - ZoomMinLimit) / maxZ;
+		float zoomFactor = (CameraRef.transform.position.z - ZoomMinLimit) / maxZ;
 			
-		// The drag factor falls from 1 to 0.1 as zoom goes from min to max; at a = 0.5 it is 0.55.
-		a = Mathf.Lerp (1, 0.1f, a);
+		// The drag factor falls from 1 to 0.1 as zoom goes from min to max; at zoomFactor = 0.5 it is
+		// 0.55.
+		zoomFactor = Mathf.Lerp (1, 0.1f, zoomFactor);
 			
-		distance *= a;
+		distance *= zoomFactor;
 
 		// Offset from the camera position saved on press, not from the current one, so movement
 		// never builds up frame over frame.

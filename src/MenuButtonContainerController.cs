@@ -73,8 +73,8 @@ public class MenuButtonContainerController : MonoBehaviour
 			{
 				// Eases toward -height/2 with an exponential lerp; the threshold snaps the bar
 				// into place so it doesn't approach forever.
-				float a = Mathf.Lerp(rectTransform[i].anchoredPosition.y, -barHeight/2,Time.deltaTime*slideSpeed);
-				rectTransform[i].anchoredPosition = new Vector3(rectTransform[i].anchoredPosition.x,a,0);
+				float newY = Mathf.Lerp(rectTransform[i].anchoredPosition.y, -barHeight/2,Time.deltaTime*slideSpeed);
+				rectTransform[i].anchoredPosition = new Vector3(rectTransform[i].anchoredPosition.x,newY,0);
 				if(rectTransform[i].anchoredPosition.y >= -barHeight/2-animationThereshold)
 				{
 					rectTransform[i].anchoredPosition = new Vector3(rectTransform[i].anchoredPosition.x,-barHeight/2,0);
@@ -91,8 +91,8 @@ public class MenuButtonContainerController : MonoBehaviour
 			{
 				// Slid-in position is one and a half bar heights down; with a 100-unit bar that is
 				// -150.
-				float b = Mathf.Lerp(rectTransform[i].anchoredPosition.y, -barHeight*1.5f,Time.deltaTime*slideSpeed);
-				rectTransform[i].anchoredPosition = new Vector3(rectTransform[i].anchoredPosition.x,b,0);
+				float newY = Mathf.Lerp(rectTransform[i].anchoredPosition.y, -barHeight*1.5f,Time.deltaTime*slideSpeed);
+				rectTransform[i].anchoredPosition = new Vector3(rectTransform[i].anchoredPosition.x,newY,0);
 				if(rectTransform[i].anchoredPosition.y <= -barHeight*1.5f+animationThereshold)
 				{
 					rectTransform[i].anchoredPosition = new Vector3(rectTransform[i].anchoredPosition.x,-barHeight*1.5f,0);

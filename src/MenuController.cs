@@ -41,8 +41,8 @@ public class MenuController : MonoBehaviour
 	{
 		if(slideType == MenuSlide.SlideOut)
 		{
-			float a = Mathf.Lerp(rectTransform.anchoredPosition.x,-menuWidth,Time.deltaTime*slideSpeed);
-			rectTransform.anchoredPosition = new Vector3(a,rectTransform.anchoredPosition.y,0);
+			float newX = Mathf.Lerp(rectTransform.anchoredPosition.x,-menuWidth,Time.deltaTime*slideSpeed);
+			rectTransform.anchoredPosition = new Vector3(newX,rectTransform.anchoredPosition.y,0);
 			// Threshold snap; the object is deactivated only after it is fully off-screen, so the
 			// slide-out stays visible.
 			if(rectTransform.anchoredPosition.x <= -menuWidth+animationThereshold)
@@ -55,8 +55,8 @@ public class MenuController : MonoBehaviour
 		}
 		else if(slideType == MenuSlide.SlideIn)
 		{
-			float b = Mathf.Lerp(rectTransform.anchoredPosition.x,0,Time.deltaTime*slideSpeed);
-			rectTransform.anchoredPosition = new Vector3(b,rectTransform.anchoredPosition.y,0);
+			float newX = Mathf.Lerp(rectTransform.anchoredPosition.x,0,Time.deltaTime*slideSpeed);
+			rectTransform.anchoredPosition = new Vector3(newX,rectTransform.anchoredPosition.y,0);
 			if(rectTransform.anchoredPosition.x >= -animationThereshold)
 			{
 				rectTransform.anchoredPosition = new Vector3(0,rectTransform.anchoredPosition.y,0);

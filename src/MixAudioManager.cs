@@ -32,8 +32,8 @@ public class MixAudioManager : MonoBehaviour
 			time = time + Time.deltaTime;
 			// Moves the exposed mixer parameter "volume" from 0 dB down to -80 dB over
 			// fadeOutTime.
-			float a = Mathf.Lerp (0f, -80, time / fadeOutTime);
-			audioMixer.SetFloat ("volume", a);
+			float volume = Mathf.Lerp (0f, -80, time / fadeOutTime);
+			audioMixer.SetFloat ("volume", volume);
 			if (time / fadeOutTime >= 1f) {
 				initFadeOut = false;
 				time = 0;
@@ -44,8 +44,8 @@ public class MixAudioManager : MonoBehaviour
 			time = time + Time.deltaTime;
 			// The fade-in starts at -20 dB, not at the -80 dB the fade-out ends on, so the volume
 			// jumps up first.
-			float a = Mathf.Lerp (-20, 0, time / fadeInTime);
-			audioMixer.SetFloat ("volume", a);
+			float volume = Mathf.Lerp (-20, 0, time / fadeInTime);
+			audioMixer.SetFloat ("volume", volume);
 			if (time / fadeInTime >= 1f) {
 				initFadeIn = false;
 				time = 0;

@@ -43,10 +43,10 @@ public class SelectorController : Singleton<SelectorController>
     {
         if (animationType == AnimationType.Resize)
         {
-            float a = Mathf.Lerp(rectTransform.sizeDelta.x, desiredWidth, Time.deltaTime * slideSpeed);
-            float b = Mathf.Lerp(rectTransform.anchoredPosition.x, desiredX, Time.deltaTime * slideSpeed);
-            rectTransform.sizeDelta = new Vector2(a, rectTransform.sizeDelta.y);
-            rectTransform.anchoredPosition = new Vector3(b, rectTransform.anchoredPosition.y, 0);
+            float newWidth = Mathf.Lerp(rectTransform.sizeDelta.x, desiredWidth, Time.deltaTime * slideSpeed);
+            float newX = Mathf.Lerp(rectTransform.anchoredPosition.x, desiredX, Time.deltaTime * slideSpeed);
+            rectTransform.sizeDelta = new Vector2(newWidth, rectTransform.sizeDelta.y);
+            rectTransform.anchoredPosition = new Vector3(newX, rectTransform.anchoredPosition.y, 0);
             // Width and position are both snapped once both are within the threshold.
             if (rectTransform.sizeDelta.x >= desiredWidth - animationThereshold &&
                 rectTransform.sizeDelta.x <= desiredWidth + animationThereshold &&
@@ -63,8 +63,8 @@ public class SelectorController : Singleton<SelectorController>
         }
         else if (animationType == AnimationType.Contract)
         {
-            float a = Mathf.Lerp(rectTransform.sizeDelta.x, 0, Time.deltaTime * slideSpeed);
-            rectTransform.sizeDelta = new Vector2(a, rectTransform.sizeDelta.y);
+            float newWidth = Mathf.Lerp(rectTransform.sizeDelta.x, 0, Time.deltaTime * slideSpeed);
+            rectTransform.sizeDelta = new Vector2(newWidth, rectTransform.sizeDelta.y);
             if (rectTransform.sizeDelta.x <= animationThereshold)
             {
                 rectTransform.sizeDelta = new Vector2(0, rectTransform.sizeDelta.y);
