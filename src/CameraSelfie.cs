@@ -227,7 +227,6 @@ public class CameraSelfie : MonoBehaviour
 		float h										= Screen.height;
 		float w										= Screen.width;
 		float start									= cam.WorldToScreenPoint(new Vector3(point1.position.x, point1.position.y,0)).y;
-		float end									= cam.WorldToScreenPoint(new Vector3(point2.position.x, point2.position.y,0)).y;
 		float scalerScreen							= h / w;
 
 		Debug.Log("Unity_rectHeigth" + " Scaler " + scalerScreen + " h" + h + "  w" + w);
@@ -296,9 +295,7 @@ public class CameraSelfie : MonoBehaviour
 	{
 		float start									= cam.WorldToScreenPoint(new Vector3(point1.position.x, point1.position.y,0)).y;
 		float end									= cam.WorldToScreenPoint(new Vector3(point2.position.x, point2.position.y,0)).y;
-		int final									= (int)(end - start);
-
-		return final;
+		return (int)(end - start);
 	}
 
 	/// <summary>

@@ -117,22 +117,17 @@ public class Search : MonoBehaviour {
 
     IEnumerator GetVideoInfo(string videoId, string videoThumb, string videoTitle, string videoDescription)
     {
-        WWW ncal =
+        WWW detailsCall =
             new WWW("https://www.googleapis.com/youtube/v3/videos?key=" + YourAPIKey + "&part=contentDetails,statistics&id=" +
                     videoId);
-        yield return ncal;
+        yield return detailsCall;
 
-        SimpleJSON.JSONNode youtubeNewReturn = ncal.text == string.Empty ? null : SimpleJSON.JSON.Parse(ncal.text);
+        SimpleJSON.JSONNode youtubeNewReturn = detailsCall.text == string.Empty ? null : SimpleJSON.JSON.Parse(detailsCall.text);
         // A failed request, or one with no item, adds no video but is still counted below.
         if (youtubeNewReturn != null && youtubeNewReturn["items"].Count > 0)
         {
             // Only the first item is used, since each request asks for a single id.
             SimpleJSON.JSONNode data = SimpleJSON.JSON.Parse(youtubeNewReturn["items"][0].ToString());
-
-            string title = videoTitle;
-            string desc = videoDescription;
-            string id = videoId;
-            string thumb = videoThumb;
 
             string duration = data["contentDetails"]["duration"];
             // The duration keeps its ISO 8601 form minus the prefix: "PT4M13S" becomes "4M13S".
@@ -144,7 +139,7 @@ public class Search : MonoBehaviour {
             string favorites = data["statistics"]["favoriteCount"];
             string comments = data["statistics"]["commentCount"];
             
-            videos.Add(new vData(title, duration, thumb, id, desc, views, likes, dislikes, favorites, comments));
+            videos.Add(new vData(videoTitle, duration, videoThumb, videoId, videoDescription, views, likes, dislikes, favorites, comments));
         }
 
         currentLoadCounter++;
