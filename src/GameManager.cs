@@ -53,8 +53,7 @@ public class GameManager : MonoBehaviour {
 
 	void Awake(){
 		notifier = new Notifier();
-		// This literal must equal TriviaCanvas.Active, or enabling the canvas is never heard here.
-		notifier.Subscribe ("active",HandleActive);
+		notifier.Subscribe (TriviaCanvas.Active,HandleActive);
 		notifier.Subscribe (AppManager.ON_CHANGE_LANGUAGE,HandleLangueage);
 
 		enterAnswer = false;

@@ -14,6 +14,6 @@ public class HelpVideoBlack : MonoBehaviour
 
 	public void SetVideoBlack ()
 	{
-		notifier.Notify ("OnBlackVideo");
+		notifier.Notify (MovieControlsUI.ONBLACKVIDEO);
 	}
 }
