@@ -113,7 +113,7 @@ public class MovieControlsUI : MonoBehaviour {
         // A position of 0 leaves the fraction at 0 without dividing. For example, 30000 of 120000
         // gives 0.25.
         if (SourceMedia.GetSeekPosition() > 0) {
-            _percent = (float)SourceMedia.GetSeekPosition() / (float)SourceMedia.GetDuration();
+            _percent = (float)SourceMedia.GetSeekPosition() / SourceMedia.GetDuration();
         }
 
         TimelineMarker.anchoredPosition = Vector3.Lerp(TimelineStart.anchoredPosition, TimelineEnd.anchoredPosition, _percent);
